@@ -2601,6 +2601,8 @@ namespace MESS
 			{
 				strResult = DateTime.Now.ToString() + " - " + strResult;
 			}
+			rtxResult.SelectionStart = rtxResult.TextLength;
+			rtxResult.SelectionColor = clrForeColor;
 			rtxResult.AppendText(strResult + "\n");
 		}
 		
