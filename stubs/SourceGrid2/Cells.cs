@@ -20,10 +20,6 @@ namespace SourceGrid2.Cells.Real
 		private int mintColumnSpan = 1;
 		private VisualModels.Common mVisualModel = mDefaultModel;
 
-		public Cell() : this(null)
-		{
-		}
-
 		public Cell(object value)
 		{
 			mValue = value;
@@ -208,7 +204,7 @@ namespace SourceGrid2.Cells.Real
 			}
 		}
 
-		public bool Checked
+		internal bool Checked
 		{
 			get { return Value is bool && (bool)Value; }
 			set { Value = value; }

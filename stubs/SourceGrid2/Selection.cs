@@ -21,7 +21,7 @@ namespace SourceGrid2
 
 	public struct Position
 	{
-		public static readonly Position Empty = new Position(-1, -1);
+		internal static readonly Position Empty = new Position(-1, -1);
 
 		public Position(int intRow, int intColumn) : this()
 		{

@@ -231,5 +231,33 @@ namespace MESS.Tests
 				frmMain.Dispose();
 			}
 		}
+
+		[Fact]
+		public void ScriptHeaderClickSortsOnlyWhenTheOptionAllowsIt()
+		{
+			MESSForm frmMain = FormHarness.Start();
+			try
+			{
+				SourceGrid2.Grid grdScripts = Grid(frmMain);
+				AddScripts(frmMain, "b.sql", "c.sql", "a.sql");
+				MouseEventArgs objClick = new MouseEventArgs(MouseButtons.Left, 1, grdScripts.Columns[0].Width + 5, (grdScripts.Font.Height + 6) * 3 / 2, 0);
+
+				FormHarness.Get<Options>(frmMain, "mclsDefault").AllowGridSort = false;
+				FormHarness.Call(frmMain, "RefreshUserOptions");
+				FormHarness.Call(grdScripts, "OnMouseDown", objClick);
+				Assert.Equal(new string[] {"b.sql", "c.sql", "a.sql"}, Scripts(grdScripts));
+
+				FormHarness.Get<Options>(frmMain, "mclsDefault").AllowGridSort = true;
+				FormHarness.Call(frmMain, "RefreshUserOptions");
+				FormHarness.Call(grdScripts, "OnMouseDown", objClick);
+				Assert.Equal(new string[] {"a.sql", "b.sql", "c.sql"}, Scripts(grdScripts));
+				FormHarness.Call(grdScripts, "OnMouseDown", objClick);
+				Assert.Equal(new string[] {"c.sql", "b.sql", "a.sql"}, Scripts(grdScripts));
+			}
+			finally
+			{
+				frmMain.Dispose();
+			}
+		}
 	}
 }
