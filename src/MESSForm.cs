@@ -3584,6 +3584,7 @@ namespace MESS
 		private void Print(Object sender, EventArgs e)
 		{
             PrintDocument objDoc = new PrintDocument();
+			objDoc.PrintPage += new PrintPageEventHandler(this.PrintReport);
 			PrintDialog objDlg = new PrintDialog();
 			XslCompiledTransform objTrans = new XslCompiledTransform();
 			XPathDocument objInput;
@@ -3628,6 +3629,60 @@ namespace MESS
 			{
 				//Lost something, but don't worry about it since this is
 				//just to print a simple report
+			}
+		}
+
+		// Paging state for PrintReport: the report's lines, read on the first page, and the next
+		// line to draw.
+		private string[] mastrPrintLines;
+		private int mintPrintLine;
+
+		/// <summary>
+		/// Draws the HTML report named by the document's DocumentName as plain text: one line per
+		/// heading, paragraph or table row, cells separated by tabs, as many lines as fit between
+		/// the margins, with more pages until every line is drawn.
+		/// </summary>
+		private void PrintReport(Object sender, PrintPageEventArgs e)
+		{
+			StringFormat objFormat = new StringFormat();
+			// Draws in points (the margins are in hundredths of an inch), at one and a half lines:
+			// Mono's printer graphics place text in points whatever the unit, and draw it larger.
+			e.Graphics.PageUnit = GraphicsUnit.Point;
+			RectangleF objBounds = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
+			float fltY = objBounds.Top;
+			float fltHeight = this.Font.GetHeight(e.Graphics) * 1.5f;
+
+			if (mastrPrintLines == null)
+			{
+				XmlDocument objHtml = new XmlDocument();
+				objHtml.XmlResolver = null;
+				objHtml.Load(((PrintDocument)sender).DocumentName);
+				XmlNodeList objBlocks = objHtml.SelectNodes("//h1|//h2|//h3|//p|//tr");
+				mastrPrintLines = new string[objBlocks.Count];
+				for (int intLine = 0; intLine < objBlocks.Count; intLine++)
+				{
+					string[] astrCells = new string[objBlocks[intLine].ChildNodes.Count];
+					for (int intCell = 0; intCell < astrCells.Length; intCell++)
+					{
+						astrCells[intCell] = objBlocks[intLine].ChildNodes[intCell].InnerText.Trim();
+					}
+					mastrPrintLines[intLine] = String.Join("\t", astrCells);
+				}
+				mintPrintLine = 0;
+			}
+
+			objFormat.SetTabStops(0, new float[] {objBounds.Width / 4});
+			while (mintPrintLine < mastrPrintLines.Length && fltY + fltHeight <= objBounds.Bottom)
+			{
+				e.Graphics.DrawString(mastrPrintLines[mintPrintLine], this.Font, Brushes.Black, objBounds.Left, fltY, objFormat);
+				fltY += fltHeight;
+				mintPrintLine++;
+			}
+
+			e.HasMorePages = mintPrintLine < mastrPrintLines.Length;
+			if (!e.HasMorePages)
+			{
+				mastrPrintLines = null;
 			}
 		}
 
