@@ -2591,6 +2591,15 @@ namespace MESS
 		/// </summary>
 		private void AppendToResults(string strResult, bool blnShowTime, Color clrForeColor)
 		{
+			// ExecuteScripts calls this from its worker thread. Under Mono a results box that
+			// scrolls from another thread waits forever on the display, so the line is added on
+			// the window's own thread.
+			if (rtxResult.InvokeRequired)
+			{
+				rtxResult.Invoke(new Action<string, bool, Color>(AppendToResults), strResult, blnShowTime, clrForeColor);
+				return;
+			}
+
 			//Remove common SQL error strings so they do not display.
 			strResult = strResult.Replace("[Microsoft]", "");
 			strResult = strResult.Replace("[ODBC SQL Server Driver]", "");
