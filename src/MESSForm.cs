@@ -2292,7 +2292,8 @@ namespace MESS
 
 						//Show the user which script we are going to execute.
 						AppendToResults("\nProcessing " + lviThis.SubItems[1].Text + "\n" + new string('=',("Processing " + lviThis.SubItems[1].Text).Length), false, Color.Black);
-						lviThis.EnsureVisible();
+						// Scrolled on the window's thread, as AppendToResults does.
+						lvwQueue.Invoke(new MethodInvoker(lviThis.EnsureVisible));
 
 						// Mark the queue task as executing - set the start time and reset the image index to continue blinking.
 						lviThis.Status = KeyListItem.ScriptStatus.Executing;
