@@ -83,11 +83,11 @@ namespace MESS.Tests
 
 				FormHarness.AnswerMessage(DialogResult.OK);
 				FormHarness.Call(frmUtilities, "cmdDelete_Click", null, null);
-				Assert.Equal(1, Tree(frmUtilities).Nodes.Count);
+				Assert.Single(Tree(frmUtilities).Nodes);
 
 				FormHarness.Call(frmUtilities, "cmdAddServer_Click", null, null);
 				FormHarness.Call(frmUtilities, "cmdDelete_Click", null, null);
-				Assert.Equal(1, Tree(frmUtilities).Nodes.Count);
+				Assert.Single(Tree(frmUtilities).Nodes);
 				Assert.Equal("NewServer", Tree(frmUtilities).Nodes[0].Text);
 			}
 			finally
@@ -121,7 +121,7 @@ namespace MESS.Tests
 
 				FormHarness.Call(frmUtilities, "cmdAddServer_Click", null, null);
 				FormHarness.Call(frmUtilities, "cmdDefault_Click", null, null);
-				Assert.Equal(1, Tree(frmUtilities).Nodes.Count);
+				Assert.Single(Tree(frmUtilities).Nodes);
 				Assert.Equal("db1", Tree(frmUtilities).Nodes[0].Text);
 
 				clsServers.BuildServerArray(strImport);
