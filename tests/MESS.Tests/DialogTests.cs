@@ -54,13 +54,6 @@ namespace MESS.Tests
 			grdScripts.Rows[3].Select = true;
 		}
 
-		private static string NewTempDirectory()
-		{
-			string strDirectory = Path.Combine(Path.GetTempPath(), "mess-dialogs-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(strDirectory);
-			return strDirectory;
-		}
-
 		[Fact]
 		public void EditServerInformationRenamesServerHeader()
 		{
@@ -195,7 +188,7 @@ namespace MESS.Tests
 		public void EditSelectedUserIdsSetsEverySelectedRow()
 		{
 			MESSForm frmMain = FormHarness.Start();
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				SourceGrid2.Grid grdScripts = Grid(frmMain);
@@ -218,7 +211,7 @@ namespace MESS.Tests
 		public void EditSelectedPasswordsSetsEverySelectedRowAndSavesItScrambled()
 		{
 			MESSForm frmMain = FormHarness.Start();
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				SourceGrid2.Grid grdScripts = Grid(frmMain);
@@ -296,7 +289,7 @@ namespace MESS.Tests
 		public void EditInBrowserStartsTheEditorOnTheFocusedScript()
 		{
 			MESSForm frmMain = FormHarness.Start();
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				SourceGrid2.Grid grdScripts = Grid(frmMain);

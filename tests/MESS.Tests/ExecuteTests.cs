@@ -95,19 +95,12 @@ namespace MESS.Tests
 			grdScripts.Rows[vintRow].Select = false;
 		}
 
-		private static string NewTempDirectory()
-		{
-			string strDirectory = Path.Combine(Path.GetTempPath(), "mess-execute-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(strDirectory);
-			return strDirectory;
-		}
-
 		[Fact]
 		public void ExecuteAllRunsTheQueuedScriptBatchByBatchOnItsWorkerThread()
 		{
 			Query("DROP TABLE IF EXISTS exec_ok");
 			MESSForm frmMain = StartOn(DATABASE);
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				int intRow = AddScript(frmMain, strDirectory, "ok.sql", "CREATE TABLE exec_ok (id int, name text);\r\ngo\r\nINSERT INTO exec_ok VALUES (1, 'one');\r\n  GO  \r\nINSERT INTO exec_ok VALUES (2, 'two');\r\n", PASSWORD);
@@ -146,7 +139,7 @@ namespace MESS.Tests
 		{
 			Query("DROP TABLE IF EXISTS exec_err; DROP TABLE IF EXISTS exec_err_next");
 			MESSForm frmMain = StartOn(DATABASE);
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				// The batch after the failing one still runs: the program executes with
@@ -182,7 +175,7 @@ namespace MESS.Tests
 		public void FailedLoginOrUnknownDatabaseIsLoggedInRedAndEndsTheItemInError(string vstrPassword, string vstrDatabase, string vstrMessage)
 		{
 			MESSForm frmMain = StartOn(vstrDatabase);
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				Queue(frmMain, AddScript(frmMain, strDirectory, "login.sql", "SELECT 1;", vstrPassword), 1);
@@ -209,7 +202,7 @@ namespace MESS.Tests
 		{
 			Query("DROP TABLE IF EXISTS exec_trial; CREATE TABLE exec_trial (id int)");
 			MESSForm frmMain = StartOn(DATABASE);
-			string strDirectory = NewTempDirectory();
+			string strDirectory = FormHarness.TempDirectory();
 			try
 			{
 				Assert.False(frmMain.Registered);

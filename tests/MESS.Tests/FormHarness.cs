@@ -49,6 +49,14 @@ namespace MESS.Tests
 			System.IO.File.Delete(Application.StartupPath + @"\Default_Servers.opt");
 		}
 
+		/// <summary>A new, empty folder under the system's temporary folder.</summary>
+		public static string TempDirectory()
+		{
+			string strDirectory = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MESS.Tests." + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(strDirectory);
+			return strDirectory;
+		}
+
 		public static object Call(object vobjTarget, string vstrMethod, params object[] vaobjArgs)
 		{
 			foreach (MethodInfo method in vobjTarget.GetType().GetMethods(ALL))

@@ -10,13 +10,6 @@ namespace MESS.Tests
 	/// </summary>
 	public class GridTests
 	{
-		private static string TempDirectory()
-		{
-			string strDirectory = Path.Combine(Path.GetTempPath(), "MESS.Tests." + System.Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(strDirectory);
-			return strDirectory;
-		}
-
 		private static SourceGrid2.Grid Grid(MESSForm frmMain)
 		{
 			return FormHarness.Get<SourceGrid2.Grid>(frmMain, "grdScripts");
@@ -46,7 +39,7 @@ namespace MESS.Tests
 			MESSForm frmMain = FormHarness.Start();
 			try
 			{
-				string strDirectory = TempDirectory();
+				string strDirectory = FormHarness.TempDirectory();
 				string strFiles = "";
 				foreach (string strName in new string[] {"f.sql", "b.sql", "a.sql", "e.sql", "c.sql", "d.sql"})
 				{
@@ -166,7 +159,7 @@ namespace MESS.Tests
 			try
 			{
 				SourceGrid2.Grid grdScripts = Grid(frmMain);
-				string strDirectory = TempDirectory();
+				string strDirectory = FormHarness.TempDirectory();
 				File.WriteAllText(Path.Combine(strDirectory, "view.sql"), "select 42;");
 				FormHarness.Call(frmMain, "AddGridScript", "view.sql", strDirectory + @"\", 2);
 				FormHarness.Call(frmMain, "AddGridScript", "gone.sql", strDirectory + @"\", 3);

@@ -10,13 +10,6 @@ namespace MESS.Tests
 	/// </summary>
 	public class PlanTests
 	{
-		private static string TempFile(string vstrName)
-		{
-			string strDirectory = Path.Combine(Path.GetTempPath(), "MESS.Tests." + System.Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(strDirectory);
-			return Path.Combine(strDirectory, vstrName);
-		}
-
 		[Fact]
 		public void SavedPlanOpensAgainWithSameRowsUsersPasswordsAndChecks()
 		{
@@ -24,7 +17,7 @@ namespace MESS.Tests
 			try
 			{
 				SourceGrid2.Grid grdScripts = FormHarness.Get<SourceGrid2.Grid>(frmMain, "grdScripts");
-				string strPlan = TempFile("saved.xpl");
+				string strPlan = Path.Combine(FormHarness.TempDirectory(), "saved.xpl");
 				FormHarness.Call(frmMain, "AddGridScript", "one.sql", @"C:\scripts\", 2);
 				FormHarness.Call(frmMain, "AddGridScript", "two.sql", @"C:\scripts\", 3);
 				grdScripts[2, 3].Value = "sa";
@@ -130,7 +123,7 @@ namespace MESS.Tests
 			try
 			{
 				RichTextBox rtxResult = FormHarness.Get<RichTextBox>(frmMain, "rtxResult");
-				string strFile = TempFile("results.rtf");
+				string strFile = Path.Combine(FormHarness.TempDirectory(), "results.rtf");
 				FormHarness.Call(frmMain, "AppendToResults", "Executing one.sql", false, System.Drawing.Color.Black);
 				Assert.True(FormHarness.Get<bool>(frmMain, "mblnDirtyResults"));
 
