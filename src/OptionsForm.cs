@@ -150,14 +150,18 @@ namespace MESS
 			pgrdOptions.SelectedObject = Default;
 		}
 		/// <summary>
-		/// The form is hidden instead of closed, so the same instance can be shown again. Resetting
+		/// Shown modelessly, the form is hidden instead of closed, so the same instance can be shown
+		/// again; a modal form is only hidden when it closes, so its close goes ahead. Resetting
 		/// Caller lets Password return the real text to other code.
 		/// </summary>
 		private void OptionsForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			Default.Caller = Options.CallerEnum.Forms;
-			Visible = false;
-			e.Cancel = true;
+			if (!Modal)
+			{
+				Visible = false;
+				e.Cancel = true;
+			}
 		}
 		private void tbrOptions_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{

@@ -73,6 +73,35 @@ namespace MESS.Tests
 		}
 
 		[Fact]
+		public void CloseBoxEndsTheShownWindowAndTheMainWindowStaysUsable()
+		{
+			MESSForm frmMain = FormHarness.Start();
+			try
+			{
+				OptionsForm frmOptions = FormHarness.Get<OptionsForm>(frmMain, "frmOptions");
+				int intClosing = 0;
+				frmOptions.Closing += delegate { intClosing++; };
+				for (int intShow = 1; intShow <= 2; intShow++)
+				{
+					// Closed as its close box closes it: the window manager sends WM_CLOSE.
+					FormHarness.Answer<OptionsForm>(delegate(OptionsForm frmShown)
+					{
+						FormHarness.Call(frmShown, "WndProc", Message.Create(frmShown.Handle, 0x0010, System.IntPtr.Zero, System.IntPtr.Zero));
+					});
+					FormHarness.Call(frmMain, "mnuOptions_Click", null, null);
+					Assert.Equal(intShow, intClosing);
+					Assert.False(frmOptions.Visible);
+					Assert.False(frmOptions.IsDisposed);
+					Assert.True(frmMain.Enabled);
+				}
+			}
+			finally
+			{
+				frmMain.Dispose();
+			}
+		}
+
+		[Fact]
 		public void ChangedSettingsShowInTheGridAtOnceAndAreSavedOnExit()
 		{
 			MESSForm frmMain = FormHarness.Start();
