@@ -3519,15 +3519,15 @@ namespace MESS
 		}
 
 		/// <summary>
-		/// Reads registry values "1" to "4" and adds each in turn through AddToRecentPlanList. Each
-		/// added entry goes to the top of the list.
+		/// Reads registry values "4" down to "1" and adds each in turn through AddToRecentPlanList. Each
+		/// added entry goes to the top of the list, so value "1" ends on top, as it was saved.
 		/// </summary>
 		private void LoadRecentPlanList()
 		{
 			string strPlan;
 			RegistryKey objRegistry = Registry.CurrentUser.CreateSubKey(REGISTRY_KEY + @"\MRUList");
 			
-			for (int intIdx=1; intIdx<=4; intIdx++)
+			for (int intIdx=4; intIdx>=1; intIdx--)
 			{
 				strPlan = (string)objRegistry.GetValue(intIdx.ToString());
 				if (strPlan != null)

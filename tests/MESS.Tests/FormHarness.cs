@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,15 +16,34 @@ namespace MESS.Tests
 	public static class FormHarness
 	{
 		private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+		private const string MRU_KEY = @"Software\MESS\MRUList";
 
 		/// <summary>
 		/// Shows a new main window, so its Load runs Initialize, from the shipped defaults: the
-		/// user option and server files left by an earlier test are removed first.
+		/// user option and server files left by an earlier test are removed first. The user's
+		/// recent-plans list, which the window saves when it is disposed, is put back afterwards.
 		/// </summary>
 		public static MESSForm Start()
 		{
 			Reset();
 			MESSForm frmMain = new MESSForm();
+			Hashtable htbRecent = new Hashtable();
+			RegistryKey objKey = Registry.CurrentUser.CreateSubKey(MRU_KEY);
+			foreach (string strName in objKey.GetValueNames())
+			{
+				htbRecent[strName] = objKey.GetValue(strName);
+			}
+			objKey.Close();
+			frmMain.Disposed += delegate
+			{
+				Registry.CurrentUser.DeleteSubKeyTree(MRU_KEY, false);
+				RegistryKey objRestore = Registry.CurrentUser.CreateSubKey(MRU_KEY);
+				foreach (DictionaryEntry objValue in htbRecent)
+				{
+					objRestore.SetValue((string)objValue.Key, objValue.Value);
+				}
+				objRestore.Close();
+			};
 			frmMain.Show();
 			Application.DoEvents();
 			return frmMain;

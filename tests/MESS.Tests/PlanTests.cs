@@ -60,7 +60,7 @@ namespace MESS.Tests
 		}
 
 		[Fact]
-		public void RecentPlansMoveToTopAndDropTheOldest()
+		public void RecentPlansMoveToTopDropTheOldestAndComeBackInTheirOrder()
 		{
 			MESSForm frmMain = FormHarness.Start();
 			try
@@ -75,6 +75,12 @@ namespace MESS.Tests
 				Assert.Equal(new string[] {"E", "B", "D", "C"}, FormHarness.Get<string[]>(frmMain, "mastrRecentPlans"));
 				Assert.Equal("&1 E", FormHarness.Get<MenuItem>(frmMain, "mnuRecent1").Text);
 				Assert.True(FormHarness.Get<MenuItem>(frmMain, "mnuRecent4").Visible);
+
+				// Saved to the registry and read back, as the next start reads it.
+				FormHarness.Call(frmMain, "SaveRecentPlanList");
+				FormHarness.Set(frmMain, "mastrRecentPlans", new string[4]);
+				FormHarness.Call(frmMain, "LoadRecentPlanList");
+				Assert.Equal(new string[] {"E", "B", "D", "C"}, FormHarness.Get<string[]>(frmMain, "mastrRecentPlans"));
 			}
 			finally
 			{
