@@ -3649,8 +3649,8 @@ namespace MESS
 
 		/// <summary>
 		/// Draws the HTML report named by the document's DocumentName as plain text: one line per
-		/// heading, paragraph or table row, cells separated by tabs, as many lines as fit between
-		/// the margins, with more pages until every line is drawn.
+		/// heading, paragraph or table row, cells separated by tabs, each wrapped between the left
+		/// and right margins, as many lines as fit, with more pages until every line is drawn.
 		/// </summary>
 		private void PrintReport(Object sender, PrintPageEventArgs e)
 		{
@@ -3660,7 +3660,7 @@ namespace MESS
 			e.Graphics.PageUnit = GraphicsUnit.Point;
 			RectangleF objBounds = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
 			float fltY = objBounds.Top;
-			float fltHeight = this.Font.GetHeight(e.Graphics) * 1.5f;
+			float fltHeight;
 
 			if (mastrPrintLines == null)
 			{
@@ -3682,9 +3682,15 @@ namespace MESS
 			}
 
 			objFormat.SetTabStops(0, new float[] {objBounds.Width / 4});
-			while (mintPrintLine < mastrPrintLines.Length && fltY + fltHeight <= objBounds.Bottom)
+			while (mintPrintLine < mastrPrintLines.Length)
 			{
-				e.Graphics.DrawString(mastrPrintLines[mintPrintLine], this.Font, Brushes.Black, objBounds.Left, fltY, objFormat);
+				// A line longer than the margins allow wraps onto as many lines as it needs.
+				fltHeight = e.Graphics.MeasureString(mastrPrintLines[mintPrintLine], this.Font, (int)objBounds.Width, objFormat).Height * 1.5f;
+				if (fltY + fltHeight > objBounds.Bottom)
+				{
+					break;
+				}
+				e.Graphics.DrawString(mastrPrintLines[mintPrintLine], this.Font, Brushes.Black, new RectangleF(objBounds.Left, fltY, objBounds.Width, fltHeight), objFormat);
 				fltY += fltHeight;
 				mintPrintLine++;
 			}

@@ -92,14 +92,15 @@ namespace MESS.Tests
 			{
 				PrintDocument objDoc = new PrintDocument();
 				objDoc.DocumentName = WriteReport(frmMain);
-				// A page with room for only a few lines, so the short report needs several.
-				Rectangle rctMargins = new Rectangle(50, 50, 700, 100);
+				// A page with room for only a few short lines, so the report's rows wrap and need
+				// several pages.
+				Rectangle rctMargins = new Rectangle(50, 50, 300, 100);
 				Rectangle rctPage = new Rectangle(0, 0, 800, 200);
 
 				for (int intRun = 0; intRun < 2; intRun++)
 				{
 					int intPages = 0;
-					int intInkBelow = 0;
+					int intInkOutside = 0;
 					int intInk = 0;
 					bool blnMore = true;
 					while (blnMore && intPages < 50)
@@ -120,6 +121,7 @@ namespace MESS.Tests
 								Assert.DoesNotContain("TopSecret", string.Join("\n", astrLines));
 							}
 							int intBottom = (int)Math.Ceiling(rctMargins.Bottom * objGraphics.DpiY / 100);
+							int intRight = (int)Math.Ceiling(rctMargins.Right * objGraphics.DpiX / 100);
 							for (int intY = 0; intY < bmpPage.Height; intY++)
 							{
 								for (int intX = 0; intX < bmpPage.Width; intX += 2)
@@ -127,9 +129,9 @@ namespace MESS.Tests
 									if (bmpPage.GetPixel(intX, intY).GetBrightness() < 0.5)
 									{
 										intInk++;
-										if (intY > intBottom)
+										if (intY > intBottom || intX > intRight)
 										{
-											intInkBelow++;
+											intInkOutside++;
 										}
 									}
 								}
@@ -140,7 +142,7 @@ namespace MESS.Tests
 					Assert.False(blnMore);
 					Assert.True(intPages >= 2, "pages: " + intPages);
 					Assert.True(intInk > 0);
-					Assert.Equal(0, intInkBelow);
+					Assert.Equal(0, intInkOutside);
 					// The last page clears the state, so a second printing starts from the top.
 					Assert.Null(FormHarness.Get<string[]>(frmMain, "mastrPrintLines"));
 				}
