@@ -3650,7 +3650,8 @@ namespace MESS
 		/// <summary>
 		/// Draws the HTML report named by the document's DocumentName as plain text: one line per
 		/// heading, paragraph or table row, cells separated by tabs, each wrapped between the left
-		/// and right margins, as many lines as fit, with more pages until every line is drawn.
+		/// and right margins, as many lines as fit, with more pages until every line is drawn. A line
+		/// taller than a page is drawn in parts, as much as fits on each page.
 		/// </summary>
 		private void PrintReport(Object sender, PrintPageEventArgs e)
 		{
@@ -3661,6 +3662,7 @@ namespace MESS
 			RectangleF objBounds = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
 			float fltY = objBounds.Top;
 			float fltHeight;
+			int intFitted, intFilled;
 
 			if (mastrPrintLines == null)
 			{
@@ -3688,6 +3690,14 @@ namespace MESS
 				fltHeight = e.Graphics.MeasureString(mastrPrintLines[mintPrintLine], this.Font, (int)objBounds.Width, objFormat).Height * 1.5f;
 				if (fltY + fltHeight > objBounds.Bottom)
 				{
+					if (fltY > objBounds.Top)
+					{
+						break;
+					}
+					// Taller than an empty page: draws what fits and keeps the rest for the next page.
+					e.Graphics.MeasureString(mastrPrintLines[mintPrintLine], this.Font, new SizeF(objBounds.Width, objBounds.Height / 1.5f), objFormat, out intFitted, out intFilled);
+					e.Graphics.DrawString(mastrPrintLines[mintPrintLine].Substring(0, intFitted), this.Font, Brushes.Black, objBounds, objFormat);
+					mastrPrintLines[mintPrintLine] = mastrPrintLines[mintPrintLine].Substring(intFitted);
 					break;
 				}
 				e.Graphics.DrawString(mastrPrintLines[mintPrintLine], this.Font, Brushes.Black, new RectangleF(objBounds.Left, fltY, objBounds.Width, fltHeight), objFormat);

@@ -84,12 +84,23 @@ namespace MESS.Tests
 			}
 		}
 
-		[Fact]
-		public void PrintPageDrawsTheReportOverAsManyPagesAsItTakes()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void PrintPageDrawsTheReportOverAsManyPagesAsItTakes(bool vblnRowTallerThanAPage)
 		{
 			MESSForm frmMain = StartTwoScriptPlan();
 			try
 			{
+				if (vblnRowTallerThanAPage)
+				{
+					string[] astrNames = new string[90];
+					for (int intName = 0; intName < astrNames.Length; intName++)
+					{
+						astrNames[intName] = "db_" + intName.ToString("00");
+					}
+					FormHarness.Get<SourceGrid2.Grid>(frmMain, "grdScripts")[2, 2].Value = string.Join(" ", astrNames);
+				}
 				PrintDocument objDoc = new PrintDocument();
 				objDoc.DocumentName = WriteReport(frmMain);
 				// A page with room for only a few short lines, so the report's rows wrap and need
@@ -116,7 +127,7 @@ namespace MESS.Tests
 							if (intPages == 1)
 							{
 								string[] astrLines = FormHarness.Get<string[]>(frmMain, "mastrPrintLines");
-								Assert.Contains("first.sql\tC:\\scripts\\\tsa\tNewServer.NewDatabase", astrLines);
+								Assert.Contains("first.sql\t" + FormHarness.Get<SourceGrid2.Grid>(frmMain, "grdScripts")[2, 2].Value + "\tsa\tNewServer.NewDatabase", astrLines);
 								Assert.Contains("second.sql\tC:\\scripts\\more\\\tloader\tNewServer.Stock", astrLines);
 								Assert.DoesNotContain("TopSecret", string.Join("\n", astrLines));
 							}
