@@ -2171,6 +2171,10 @@ namespace MESS
 			mnuBrowser.Enabled = grdScripts.Selection.SelectedRows.Length > 0;
             mnuEditUserId.Enabled = grdScripts.Selection.SelectedRows.Length > 0;
             mnuEditPassword.Enabled = grdScripts.Selection.SelectedRows.Length > 0;
+			// As the toolbar's Execute and Stop buttons: no second run starts while one executes.
+			mnuExecuteAll.Enabled = Execution != StatusEnum.EXECUTING;
+			mnuExecuteSelected.Enabled = Execution != StatusEnum.EXECUTING;
+			mnuStopExecution.Enabled = Execution == StatusEnum.EXECUTING;
 		}
 
 		/// <summary>
@@ -2271,7 +2275,13 @@ namespace MESS
 			//Loop thought the queue list
 			for (int intIndex=0; intIndex<lvwQueue.Items.Count; intIndex++)
 			{
-				KeyListItem lviThis = (KeyListItem)lvwQueue.Items[intIndex];
+				// Read on the window's thread, where the user removes and moves queue items, so the
+				// list does not change between the count and the read.
+				KeyListItem lviThis = (KeyListItem)lvwQueue.Invoke(new Func<object>(delegate { return intIndex < lvwQueue.Items.Count ? lvwQueue.Items[intIndex] : null; }));
+				if (lviThis == null)
+				{
+					break;
+				}
 
 				if(lviThis.Status == KeyListItem.ScriptStatus.Ready)
 				{
@@ -2289,6 +2299,9 @@ namespace MESS
 							break;
 						}
 						intLicenseCount++;
+						// This item leaves Ready, so the next pass starts again at the top: an item
+						// removed or moved above it meanwhile makes no later item be skipped.
+						intIndex = -1;
 
 						//Show the user which script we are going to execute.
 						AppendToResults("\nProcessing " + lviThis.SubItems[1].Text + "\n" + new string('=',("Processing " + lviThis.SubItems[1].Text).Length), false, Color.Black);
@@ -2338,9 +2351,9 @@ namespace MESS
 							AppendToResults(strMessage, true, Color.Red);
 							continue;
 						}
-                        // eerResult carries over from the previous item and is only reset by a
-                        // database run. A script with no checked columns gets whatever result came
-                        // before, which is SUCCESS on the first item.
+                        // A script with no checked columns ends as SUCCESS, not with the result
+                        // of the script before it.
+                        eerResult = ExecutionResultsEnum.SUCCESS;
                         for(int intColumn=KEY_INDEX+1; intColumn<grdScripts.ColumnsCount; intColumn++)
 						{
 							//Break out of the system if stopping execution
@@ -2394,7 +2407,8 @@ namespace MESS
 				}
 			}
 			Execution = StatusEnum.READY;
-			SetControls();
+			// On the window's thread too, as SetControls reads the queue list.
+			Invoke(new MethodInvoker(SetControls));
 		}
 		
 		/// <summary>
@@ -2431,17 +2445,18 @@ namespace MESS
 				// heading.
 				strError = objException.Message.Replace("\n", "\n\t");
 				AppendToResults(strMessage + strError + "\n", true, Color.Red);
+				objSql.Close();
 				return(ExecutionResultsEnum.ERROR);
 			}
 		
-			// Close is reached only on success. The error path returns before it.
 			objSql.Close();
 			return ExecutionResultsEnum.SUCCESS;
 		}
 
 		/// <summary>
 		/// Sets STOPPING so the worker's loops exit, then aborts the worker thread if one was ever
-		/// started.
+		/// started. An aborted worker does not end its run, so here the item it was running ends
+		/// stopped (Warning), as one that sees STOPPING does, and the window is ready again.
 		/// </summary>
 		private void StopExecution(Object sender, EventArgs e)
 		{
@@ -2453,6 +2468,16 @@ namespace MESS
 			}
 
 			AppendToResults("Execution Aborted... ", true, Color.Black);
+			foreach (KeyListItem lviThis in lvwQueue.Items)
+			{
+				if (lviThis.Status == KeyListItem.ScriptStatus.Executing)
+				{
+					lviThis.Status = KeyListItem.ScriptStatus.Warning;
+					lviThis.ImageIndex = (int)ExecutionImageEnum.WARNING;
+				}
+			}
+			Execution = StatusEnum.READY;
+			SetControls();
 		}
 		/// <summary>
 		/// A new thread per run. thrdExecute keeps the most recent one so StopExecution can abort
@@ -3143,7 +3168,7 @@ namespace MESS
 			lvwQueue.ContextMenu = mnuQueue;
 
 			cmnuQueueDelete.Enabled = lvwQueue.SelectedItems.Count > 0;
-			cmnuQueueExecute.Enabled = lvwQueue.SelectedItems.Count > 0;
+			cmnuQueueExecute.Enabled = lvwQueue.SelectedItems.Count > 0 && Execution != StatusEnum.EXECUTING;
 			cmnuQueueStatus.Enabled = lvwQueue.SelectedItems.Count > 0;
 		}
 
@@ -3908,6 +3933,7 @@ namespace MESS
 			Execution = StatusEnum.EXECUTING;
 			tmrExecution.Enabled = true;
 			mblnAllItems = false;
+			mdtmExecutionStart = System.DateTime.Now;
 			SetControls();
 			cmnuQueueStatus_Click(sender, e);
 			StartExecutionThread();

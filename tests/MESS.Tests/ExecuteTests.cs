@@ -95,6 +95,18 @@ namespace MESS.Tests
 			grdScripts.Rows[vintRow].Select = false;
 		}
 
+		/// <summary>
+		/// Lets the window's thread work (the worker waits on it) until vfncDone holds, or 30 s pass.
+		/// </summary>
+		private static void WaitUntil(Func<bool> vfncDone)
+		{
+			for (int intWait = 0; intWait < 600 && !vfncDone(); intWait++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+		}
+
 		[Fact]
 		public void ExecuteAllRunsTheQueuedScriptBatchByBatchOnItsWorkerThread()
 		{
@@ -108,11 +120,7 @@ namespace MESS.Tests
 
 				FormHarness.Call(frmMain, "ExecuteAllScripts", null, null);
 				Thread thrdExecute = FormHarness.Get<Thread>(frmMain, "thrdExecute");
-				for (int intWait = 0; intWait < 600 && thrdExecute.IsAlive; intWait++)
-				{
-					Application.DoEvents();
-					Thread.Sleep(50);
-				}
+				WaitUntil(delegate { return !thrdExecute.IsAlive; });
 
 				Assert.False(thrdExecute.IsAlive);
 				string strResults = Results(frmMain);
@@ -126,6 +134,40 @@ namespace MESS.Tests
 				Assert.NotEqual(DEFAULT_TIME, lviOk.SubItems[2].Text);
 				Assert.NotEqual(DEFAULT_TIME, lviOk.SubItems[3].Text);
 				Assert.Equal("1:one,2:two", Query("SELECT string_agg(id || ':' || name, ',' ORDER BY id) FROM exec_ok"));
+			}
+			finally
+			{
+				frmMain.Dispose();
+				Directory.Delete(strDirectory, true);
+			}
+		}
+
+		[Fact]
+		public void QueueChangedDuringARunIsNeitherSkippedNorRunTwice()
+		{
+			MESSForm frmMain = StartOn(DATABASE);
+			string strDirectory = FormHarness.TempDirectory();
+			try
+			{
+				Queue(frmMain, AddScript(frmMain, strDirectory, "done.sql", "SELECT 1;", PASSWORD), 1);
+				Queue(frmMain, AddScript(frmMain, strDirectory, "slow.sql", "SELECT pg_sleep(1);", PASSWORD), 1);
+				Queue(frmMain, AddScript(frmMain, strDirectory, "last.sql", "SELECT 1;", PASSWORD), 1);
+				KeyListItem lviDone = QueueItem(frmMain, 0);
+				KeyListItem lviLast = QueueItem(frmMain, 2);
+				lviDone.Status = KeyListItem.ScriptStatus.Complete;
+
+				FormHarness.Call(frmMain, "ExecuteAllScripts", null, null);
+				Thread thrdExecute = FormHarness.Get<Thread>(frmMain, "thrdExecute");
+				WaitUntil(delegate { return QueueItem(frmMain, 1).Status == KeyListItem.ScriptStatus.Executing; });
+				// While slow.sql runs: F5 again, and the finished item above it is removed.
+				FormHarness.Call(frmMain, "ProcessCmdKey", Message.Create(frmMain.Handle, 0x0100, (IntPtr)Keys.F5, IntPtr.Zero), Keys.F5);
+				lviDone.Selected = true;
+				FormHarness.Call(frmMain, "RemoveQueueScript");
+				WaitUntil(delegate { return !thrdExecute.IsAlive; });
+
+				Assert.Same(thrdExecute, FormHarness.Get<Thread>(frmMain, "thrdExecute"));
+				Assert.Equal(1, Results(frmMain).Split(new string[] {"Processing slow.sql"}, StringSplitOptions.None).Length - 1);
+				Assert.Equal(KeyListItem.ScriptStatus.Complete, lviLast.Status);
 			}
 			finally
 			{
