@@ -2858,7 +2858,7 @@ namespace MESS
 			dlgSaveFile.CheckPathExists = true;
 			dlgSaveFile.DefaultExt = "xpl";
 			dlgSaveFile.FileName = Path.GetFileName(mstrPlan);
-			dlgSaveFile.InitialDirectory = Path.GetFullPath(mstrPlan);
+			dlgSaveFile.InitialDirectory = Path.GetDirectoryName(Path.GetFullPath(mstrPlan));
 			dlgSaveFile.Filter = "Execution Plan (*.XPL)|*.xpl|All Files (*.*)|*.*";
 			dlgSaveFile.FilterIndex = 1;
 			dlgSaveFile.OverwritePrompt = true;
@@ -3048,10 +3048,10 @@ namespace MESS
 			switch(result)
 			{
 				case DialogResult.Yes:
-					// If the Save As dialog inside this call is cancelled, the answer is still
-					// treated as Yes and the caller carries on.
+					// A plan left unsaved (Save As cancelled, or the file read-only) stops the
+					// caller as Cancel does.
 					SaveExecutionPlan(this, null);
-					blnSaveChanges = true;
+					blnSaveChanges = !mblnDirty;
 					break;
 				
 				case DialogResult.No:
@@ -3623,7 +3623,7 @@ namespace MESS
 			PrintDialog objDlg = new PrintDialog();
 			XslCompiledTransform objTrans = new XslCompiledTransform();
 			XPathDocument objInput;
-			XmlTextWriter objXmlTw;
+			XmlTextWriter objXmlTw = null;
 
 			string strInput = Path.Combine(Path.GetTempPath(),"tmpPlan.xml");
 			string strTemp = Path.Combine(Path.GetTempPath(),"tmpPlan.htm");
@@ -3664,6 +3664,10 @@ namespace MESS
 			{
 				//Lost something, but don't worry about it since this is
 				//just to print a simple report
+				if (objXmlTw != null)
+				{
+					objXmlTw.Close();
+				}
 			}
 		}
 
@@ -3778,21 +3782,18 @@ namespace MESS
 		}
 
 		/// <summary>
-		/// The plan prompt can cancel closing. The results prompt runs only when the plan was also
-		/// dirty. Options are saved even when closing is cancelled.
+		/// The plan prompt can cancel closing. Unless it does, unsaved results are offered for
+		/// saving. Options are saved even when closing is cancelled.
 		/// </summary>
 		private void MESSForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			if (mblnDirty)
+			if (mblnDirty && !SaveChangedPlanPrompt())
 			{
-				if (!SaveChangedPlanPrompt())
-				{
-					e.Cancel = true;
-				}
-				else if (mblnDirtyResults)
-				{
-					SaveResultsPrompt();
-				}
+				e.Cancel = true;
+			}
+			else if (mblnDirtyResults)
+			{
+				SaveResultsPrompt();
 			}
 			mclsDefault.SaveOptions();
 		}
@@ -3854,24 +3855,45 @@ namespace MESS
 		
 		//Recent Plan List
 
+		/// <summary>
+		/// Opens a plan from the recent list after the same save prompts as Open, and clears the
+		/// results as Open does.
+		/// </summary>
+		private void OpenRecentPlan(string vstrPlan)
+		{
+			if (mblnDirty && !SaveChangedPlanPrompt())
+			{
+				return;
+			}
+			
+			if (mblnDirtyResults)
+			{
+				SaveResultsPrompt();
+			}
+
+			rtxResult.Clear();
+			mblnDirtyResults = false;
+			OpenPlan(vstrPlan);
+		}
+
 		private void mnuRecent1_Click(object sender, System.EventArgs e)
 		{
-			OpenPlan(mastrRecentPlans[0]);
+			OpenRecentPlan(mastrRecentPlans[0]);
 		}
 
 		private void mnuRecent2_Click(object sender, System.EventArgs e)
 		{
-			OpenPlan(mastrRecentPlans[1]);
+			OpenRecentPlan(mastrRecentPlans[1]);
 		}
 
 		private void mnuRecent3_Click(object sender, System.EventArgs e)
 		{
-			OpenPlan(mastrRecentPlans[2]);
+			OpenRecentPlan(mastrRecentPlans[2]);
 		}
 
 		private void mnuRecent4_Click(object sender, System.EventArgs e)
 		{
-			OpenPlan(mastrRecentPlans[3]);
+			OpenRecentPlan(mastrRecentPlans[3]);
 		}
 		
 		// Options

@@ -52,6 +52,13 @@ namespace MESS.Tests
 				FormHarness.Call(frmMain, "SaveExecutionPlan", null, null);
 				Assert.Equal("MESS - " + strPlan, frmMain.Text);
 				Assert.Contains("checked=\"True\"", File.ReadAllText(strPlan).Substring(File.ReadAllText(strPlan).IndexOf("one.sql")));
+
+				// A recent plan asks first, as Open does: Cancel keeps the changed plan.
+				grdScripts[2, 5].Value = false;
+				FormHarness.AnswerMessage(DialogResult.Cancel);
+				FormHarness.Call(frmMain, "mnuRecent1_Click", null, null);
+				Assert.Equal(false, grdScripts[2, 5].Value);
+				Assert.EndsWith("*", frmMain.Text);
 			}
 			finally
 			{
@@ -111,6 +118,12 @@ namespace MESS.Tests
 				FormHarness.Call(frmMain, "mnuExit_Click", null, null);
 				Assert.True(frmMain.Visible);
 
+				// Yes, then Cancel in the Save As dialog, keeps the unsaved plan too.
+				FormHarness.AnswerMessage(DialogResult.Yes);
+				FormHarness.AnswerFile(null);
+				FormHarness.Call(frmMain, "NewExecutionPlan", null, null);
+				Assert.Equal(3, grdScripts.RowsCount);
+
 				FormHarness.AnswerMessage(DialogResult.No);
 				FormHarness.Call(frmMain, "NewExecutionPlan", null, null);
 				Assert.Equal(2, grdScripts.RowsCount);
@@ -137,6 +150,12 @@ namespace MESS.Tests
 				FormHarness.Call(frmMain, "mnuSaveResults_Click", null, null);
 				Assert.Equal(rtxResult.Text, File.ReadAllText(strFile));
 				Assert.Contains("Executing one.sql", File.ReadAllText(strFile));
+				Assert.False(FormHarness.Get<bool>(frmMain, "mblnDirtyResults"));
+
+				// New results, with the plan unchanged, are offered for saving on close.
+				FormHarness.Call(frmMain, "AppendToResults", "Executing two.sql", false, System.Drawing.Color.Black);
+				FormHarness.AnswerMessage(DialogResult.No);
+				FormHarness.Call(frmMain, "MESSForm_Closing", null, new CancelEventArgs());
 				Assert.False(FormHarness.Get<bool>(frmMain, "mblnDirtyResults"));
 			}
 			finally
