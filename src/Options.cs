@@ -38,7 +38,7 @@ namespace MESS
 		private SQLAuthenticationEnum mintAuthentication;
 		private bool mblnAllowGridSort = true;
 		private bool mblnStopOnError = true;
-		private CallerEnum mintCaller;
+		private CallerEnum mintCaller = CallerEnum.Forms;
 		private Color mclrOddRow = Color.WhiteSmoke;
 		private Color mclrEvenRow = Color.Beige;
 		private Color mclrRowFore = Color.Black;

@@ -58,7 +58,6 @@ namespace MESS.Tests
 			try
 			{
 				clsOptions.Password = "abc";
-				clsOptions.Caller = Options.CallerEnum.Forms;
 				Assert.Equal("abc", clsOptions.Password);
 				frmOptions.Show();
 				Assert.Equal("***", clsOptions.Password);
