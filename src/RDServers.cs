@@ -38,9 +38,10 @@ namespace MESS
 			Initialize();
 		}
 		/// <summary>
-		/// A missing user file is first copied from the default file. If the default file is also
-		/// missing, one placeholder server is used. If the user file cannot be loaded or parsed,
-		/// the default file is tried, then the placeholder.
+		/// A missing user file is first copied from the default file. If that copy fails, the
+		/// default file is loaded instead, and if it is also missing, one placeholder server is
+		/// used. If the user file cannot be loaded or parsed, the default file is tried, then the
+		/// placeholder.
 		/// </summary>
 		public void RestoreUserSettings()
 		{
@@ -52,9 +53,9 @@ namespace MESS
 				{
 					System.IO.File.Copy(Application.StartupPath + @"\" + DEFAULT_XML_FILE, Application.StartupPath + @"\" + USER_XML_FILE);
 				}
-				catch(System.IO.FileNotFoundException )
+				catch
 				{
-					BuildDefaultArray();
+					RestoreDefaultSettings();
 					return;
 				}
 			}
@@ -134,6 +135,7 @@ namespace MESS
 		}
 		public void BuildServerArray(string vstrImport)
 		{
+			Server[] aServers = maServers;
 			xmlDoc = new XmlDocument();
 			try
 			{
@@ -142,6 +144,8 @@ namespace MESS
 			}
 			catch
 			{
+				// A file that fails partway leaves the list as it was.
+				maServers = aServers;
 				MessageBox.Show("Import unsuccessful.", APP_TITLE);
 			}
 		}
@@ -180,7 +184,7 @@ namespace MESS
 		/// <summary>
 		/// Only Server, Database and Name elements are written, in the shape BuildServerArray
 		/// reads. When vblnDefault is set, the saved file also replaces the default file, so this
-		/// list becomes the new default. File errors are ignored.
+		/// list becomes the new default. A file error is reported.
 		/// </summary>
 		public void SaveUserSettings(bool vblnDefault)
 		{
@@ -217,7 +221,10 @@ namespace MESS
 				if (vblnDefault)
 					System.IO.File.Copy(Application.StartupPath + @"\" + USER_XML_FILE, Application.StartupPath + @"\" + DEFAULT_XML_FILE, true);
 			}
-			catch{};		
+			catch(Exception objException)
+			{
+				MessageBox.Show("The server settings could not be saved.\n" + objException.Message, APP_TITLE);
+			}		
 		}
 
 		#endregion

@@ -112,6 +112,14 @@ namespace MESS.Tests
 				Assert.Equal("db1", Tree(frmUtilities).Nodes[0].Text);
 				Assert.Equal(3, Tree(frmUtilities).Nodes[0].Nodes[0].ImageIndex);
 
+				// A file that fails partway leaves the list as it was.
+				File.WriteAllText(strImport + ".bad", "<Servers><Server machine=\"db2\" description=\"\" visible=\"True\"><Database/></Server><Server machine=\"db3\" visible=\"True\"/></Servers>");
+				FormHarness.AnswerFile(strImport + ".bad");
+				FormHarness.AnswerMessage(DialogResult.OK);
+				FormHarness.Call(frmUtilities, "ImportUserSettings", null, null);
+				Assert.Equal("db1", Tree(frmUtilities).Nodes[0].Text);
+				Assert.Single(Tree(frmUtilities).Nodes);
+
 				// Set as Default: the saved list becomes the factory default as well.
 				Tree(frmUtilities).SelectedNode = Tree(frmUtilities).Nodes[0].Nodes[0];
 				FormHarness.Get<CheckBox>(frmUtilities, "chkDisplay").Checked = true;
