@@ -2858,7 +2858,7 @@ namespace MESS
 			dlgSaveFile.CheckPathExists = true;
 			dlgSaveFile.DefaultExt = "xpl";
 			dlgSaveFile.FileName = Path.GetFileName(mstrPlan);
-			dlgSaveFile.InitialDirectory = Path.GetDirectoryName(Path.GetFullPath(mstrPlan));
+			dlgSaveFile.InitialDirectory = Path.GetDirectoryName(mstrPlan);
 			dlgSaveFile.Filter = "Execution Plan (*.XPL)|*.xpl|All Files (*.*)|*.*";
 			dlgSaveFile.FilterIndex = 1;
 			dlgSaveFile.OverwritePrompt = true;
