@@ -157,6 +157,12 @@ namespace MESS.Tests
 					((Button)typeof(FileDialog).GetField("cancelButton", ALL).GetValue(dlgFile)).PerformClick();
 					return;
 				}
+				// The dialog is first taken to the folder of the (first) file, as a user browses there:
+				// Mono's dialog refuses any file while it shows a folder that does not exist, and the
+				// folder it starts in, the last one kept in ~/.mono, may have been deleted since.
+				object objView = typeof(FileDialog).GetField("mwfFileView", ALL).GetValue(dlgFile);
+				objView.GetType().GetMethod("ChangeDirectory", new Type[] {typeof(object), typeof(string)})
+					.Invoke(objView, new object[] {null, System.IO.Path.GetDirectoryName(vstrFiles.Trim('"').Split('"')[0])});
 				((Control)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(dlgFile)).Text = vstrFiles;
 				((Button)typeof(FileDialog).GetField("openSaveButton", ALL).GetValue(dlgFile)).PerformClick();
 			});
