@@ -2295,7 +2295,8 @@ namespace MESS
 							strMessage = TRIAL_HEADER;
 							strMessage += "You are limited to executing only " + TRIAL_EXECUTION_MAX + " scripts at a time.";
 							strMessage += TRIAL_FOOTER;
-							MessageBox.Show(strMessage, APP_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+							// On the window's thread: under Mono, text drawn by two threads at once corrupts memory.
+							Invoke(new MethodInvoker(delegate { MessageBox.Show(strMessage, APP_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning); }));
 							break;
 						}
 						intLicenseCount++;
@@ -2309,8 +2310,11 @@ namespace MESS
 						lvwQueue.Invoke(new MethodInvoker(lviThis.EnsureVisible));
 
 						// Mark the queue task as executing - set the start time and reset the image index to continue blinking.
-						lviThis.Status = KeyListItem.ScriptStatus.Executing;
-						lviThis.SubItems[2].Text = System.DateTime.Now.ToLongTimeString();
+						// The item is changed on the window's thread, here and below, for the same reason.
+						lvwQueue.Invoke(new MethodInvoker(delegate {
+							lviThis.Status = KeyListItem.ScriptStatus.Executing;
+							lviThis.SubItems[2].Text = System.DateTime.Now.ToLongTimeString();
+						}));
 
 						// The grid row is looked up by the key text in hidden subitem 4. If the
 						// row has been deleted the lookup returns null.
@@ -2319,8 +2323,10 @@ namespace MESS
 						{
 							// The image is set here because the timer only animates Executing
 							// items. Without this the icon would stay on an executing frame.
-							lviThis.Status = KeyListItem.ScriptStatus.Error;
-							lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
+							lvwQueue.Invoke(new MethodInvoker(delegate {
+								lviThis.Status = KeyListItem.ScriptStatus.Error;
+								lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
+							}));
 							strMessage = "Error Occurred: \n\t";
 							strMessage += "The link between the item in the queue and the grid has been broken.";
 							AppendToResults(strMessage, true, Color.Red);
@@ -2344,8 +2350,10 @@ namespace MESS
 						}
 						catch
 						{
-							lviThis.Status = KeyListItem.ScriptStatus.Error;
-							lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
+							lvwQueue.Invoke(new MethodInvoker(delegate {
+								lviThis.Status = KeyListItem.ScriptStatus.Error;
+								lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
+							}));
 							strMessage = "Error Occurred: \n\t";
 							strMessage += "The script could not be loaded from the specified location.";
 							AppendToResults(strMessage, true, Color.Red);
@@ -2380,22 +2388,24 @@ namespace MESS
 							}
 						}
 					
-						switch(eerResult)
-						{
-							case ExecutionResultsEnum.SUCCESS:
-								lviThis.SubItems[3].Text = System.DateTime.Now.ToLongTimeString();
-								lviThis.Status = KeyListItem.ScriptStatus.Complete;
-								lviThis.ImageIndex = (int)ExecutionImageEnum.COMPLETE;
-								break;
-							case ExecutionResultsEnum.WARNING:
-								lviThis.Status = KeyListItem.ScriptStatus.Warning;
-								lviThis.ImageIndex = (int)ExecutionImageEnum.WARNING;
-								break;
-							case ExecutionResultsEnum.ERROR:
-								lviThis.Status = KeyListItem.ScriptStatus.Error;
-								lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
-								break;
-						}
+						lvwQueue.Invoke(new MethodInvoker(delegate {
+							switch(eerResult)
+							{
+								case ExecutionResultsEnum.SUCCESS:
+									lviThis.SubItems[3].Text = System.DateTime.Now.ToLongTimeString();
+									lviThis.Status = KeyListItem.ScriptStatus.Complete;
+									lviThis.ImageIndex = (int)ExecutionImageEnum.COMPLETE;
+									break;
+								case ExecutionResultsEnum.WARNING:
+									lviThis.Status = KeyListItem.ScriptStatus.Warning;
+									lviThis.ImageIndex = (int)ExecutionImageEnum.WARNING;
+									break;
+								case ExecutionResultsEnum.ERROR:
+									lviThis.Status = KeyListItem.ScriptStatus.Error;
+									lviThis.ImageIndex = (int)ExecutionImageEnum.ERROR;
+									break;
+							}
+						}));
 
 						// With StopOnError set, any warning or error ends the whole queue run, not
 						// just this script.
