@@ -340,6 +340,7 @@ namespace MESS.Tests
 					{
 						tmrCancel.Stop();
 						blnClosed = true;
+						FormHarness.WaitForFolderList(frmOpen);
 						frmOpen.Close();
 						return;
 					}

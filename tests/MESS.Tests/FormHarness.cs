@@ -152,6 +152,7 @@ namespace MESS.Tests
 			AnswerWhen(delegate(Form frmOpen) { return frmOpen.GetType().Name == "DialogForm"; }, delegate(Form frmDialog)
 			{
 				FileDialog dlgFile = (FileDialog)frmDialog.GetType().GetField("owner", ALL).GetValue(frmDialog);
+				WaitForFolderList(frmDialog);
 				if (vstrFiles == null)
 				{
 					((Button)typeof(FileDialog).GetField("cancelButton", ALL).GetValue(dlgFile)).PerformClick();
@@ -163,9 +164,28 @@ namespace MESS.Tests
 				object objView = typeof(FileDialog).GetField("mwfFileView", ALL).GetValue(dlgFile);
 				objView.GetType().GetMethod("ChangeDirectory", new Type[] {typeof(object), typeof(string)})
 					.Invoke(objView, new object[] {null, System.IO.Path.GetDirectoryName(vstrFiles.Trim('"').Split('"')[0])});
+				WaitForFolderList(frmDialog);
 				((Control)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(dlgFile)).Text = vstrFiles;
 				((Button)typeof(FileDialog).GetField("openSaveButton", ALL).GetValue(dlgFile)).PerformClick();
 			});
+		}
+
+		/// <summary>
+		/// Mono's dialog lists a folder on a thread of its own, which then hands the list to the
+		/// dialog's view. The answer waits for that thread and takes the list, so that no list
+		/// is handed to a view whose window the test has already disposed (which ends the run).
+		/// </summary>
+		public static void WaitForFolderList(Form vfrmDialog)
+		{
+			FileDialog dlgFile = (FileDialog)vfrmDialog.GetType().GetField("owner", ALL).GetValue(vfrmDialog);
+			object objView = typeof(FileDialog).GetField("mwfFileView", ALL).GetValue(dlgFile);
+			object objFolders = objView.GetType().GetField("vfs", ALL).GetValue(objView);
+			System.Threading.Thread thrdList = (System.Threading.Thread)objFolders.GetType().GetField("worker", ALL).GetValue(objFolders);
+			if (thrdList != null)
+			{
+				thrdList.Join();
+			}
+			Application.DoEvents();
 		}
 	}
 }
