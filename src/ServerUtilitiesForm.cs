@@ -323,7 +323,7 @@ namespace MESS
 			{	
 				strServerDB=mclsServers[i].Name;
 				strDescription=mclsServers[i].Description;
-				blnVisible=Convert.ToBoolean(mclsServers[i].Visible);
+				blnVisible=mclsServers[i].Visible;
 				strDispValue = strServerDB;
 				
 				if(strDescription.Length>0)
@@ -334,7 +334,7 @@ namespace MESS
 				tvwServers.Nodes.Add(new DBNode(strDispValue)); 
 				// Nodes[i] matches server i only because the tree was just cleared and servers are
 				// appended in array order; adding nodes out of order breaks this pairing.
-				dbNodeServer = (DBNode)(object)tvwServers.Nodes[i];	
+				dbNodeServer = (DBNode)tvwServers.Nodes[i];	
 				dbNodeServer.ServerDB=strServerDB;
 				dbNodeServer.Description=strDescription;
 				
@@ -353,9 +353,9 @@ namespace MESS
 				for (int j=0;j<mclsServers[i].Databases.Length;j++) 
 				{
 					string strDBName=mclsServers[i].Databases[j].Name; 
-					bool blnDBVisible=Convert.ToBoolean(mclsServers[i].Databases[j].Visible);
+					bool blnDBVisible=mclsServers[i].Databases[j].Visible;
 					tvwServers.Nodes[i].Nodes.Add(new DBNode(strDBName)); 
-					dbNodeDatabase = (DBNode)(object)tvwServers.Nodes[i].Nodes[j];
+					dbNodeDatabase = (DBNode)tvwServers.Nodes[i].Nodes[j];
 					dbNodeDatabase.ServerDB=strDBName;
 					
 					if (blnDBVisible) 
@@ -379,7 +379,7 @@ namespace MESS
 		private void UpdateNodeData(object sender, KeyEventArgs e)
 		{
 			DBNode dbNode;
-			dbNode=(DBNode)(object)tvwServers.SelectedNode;
+			dbNode=(DBNode)tvwServers.SelectedNode;
 			// Runs on every key release in either box and writes both fields to the selected node,
 			// so a database node also gets the blank, disabled description.
 			dbNode.ServerDB=txtName.Text;
@@ -466,7 +466,7 @@ namespace MESS
 		{
 			// DISPLAY SELECTED NODE DATA
 			DBNode dbNode;		
-			dbNode=(DBNode)(object)e.Node;
+			dbNode=(DBNode)e.Node;
 
 			// Database Selected
 			if (dbNode.Parent != null)
@@ -505,7 +505,7 @@ namespace MESS
 		private void cmdAddDatabase_Click(object sender, System.EventArgs e)
 		{
 			DBNode dbNode;
-			dbNode=(DBNode)(object)tvwServers.SelectedNode;
+			dbNode=(DBNode)tvwServers.SelectedNode;
 			if (dbNode.Parent != null)
 			{
 				tvwServers.SelectedNode = dbNode.Parent;	
@@ -530,7 +530,7 @@ namespace MESS
 			string	strDispValue="Server"+(tvwServers.Nodes.Count + 1);
 			tvwServers.Nodes.Add(new DBNode(strDispValue)); 
 			tvwServers.SelectedNode = tvwServers.Nodes[tvwServers.Nodes.Count-1];
-			DBNode dbNode=(DBNode)(object)tvwServers.SelectedNode;	
+			DBNode dbNode=(DBNode)tvwServers.SelectedNode;	
 			dbNode.ServerDB=strDispValue;
 			chkDisplay.Checked = true;
 
