@@ -3192,8 +3192,8 @@ namespace MESS
 			string strServer, strDatabase;
 			int intColumn, intRow;
 
-			intColumn = Convert.ToInt32(e.Position.Column);
-			intRow = Convert.ToInt32(e.Position.Row);
+			intColumn = e.Position.Column;
+			intRow = e.Position.Row;
 
 			cmnuGridEditServer.Enabled = intRow == 0;
 			cmnuGridEditDatabase.Enabled = intRow > 0;
@@ -4157,7 +4157,7 @@ namespace MESS
 		#region TOOLBAR EVENT HANDLERS
 
 		//Scripts toolbar
-		private void tbrMESS_ButtonClick(object t, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+		private void tbrMESS_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
 			// The button's position in tbrMESS maps to ButtonEnum, so the enum order must match
 			// the toolbar button order.
@@ -4289,10 +4289,8 @@ namespace MESS
 		/// </summary>
 		private void EventBehaviorModel_MouseEnter(object sender, SourceGrid2.PositionEventArgs e)
 		{
-			int intColumn;
-			intColumn = Convert.ToInt32(e.Position.Column);
-			mintColIndex = intColumn;
-            if (Convert.ToInt32(e.Position.Column.ToString()) < KEY_INDEX + 1)
+			mintColIndex = e.Position.Column;
+            if (e.Position.Column < KEY_INDEX + 1)
 			{
 				grdScripts.ContextMenu = mnuGridLeft;
 				SetGridLeftContextMenu();
