@@ -2770,45 +2770,45 @@ namespace MESS
 				intRow++;
 
 				//Insert a new row and assign the name and directory columns.
-				int intSegmentLength = grdScripts.RowsCount;
-				grdScripts.Rows.Insert(intSegmentLength);
-				grdScripts.Rows[intSegmentLength].Key = RowKeyIndex;
+				int intNewRow = grdScripts.RowsCount;
+				grdScripts.Rows.Insert(intNewRow);
+				grdScripts.Rows[intNewRow].Key = RowKeyIndex;
 				
 				//Build the scripts grid on the fly
-				grdScripts[intSegmentLength, 0] = new SourceGrid2.Cells.Real.RowHeaderIndex();
-				grdScripts[intSegmentLength, 0].VisualModel = rowHeader;
-				grdScripts[intSegmentLength, 0].Behaviors.Add(EventBehaviorModel);
-				grdScripts[intSegmentLength, 0].Behaviors.Add(CellEditModel);
+				grdScripts[intNewRow, 0] = new SourceGrid2.Cells.Real.RowHeaderIndex();
+				grdScripts[intNewRow, 0].VisualModel = rowHeader;
+				grdScripts[intNewRow, 0].Behaviors.Add(EventBehaviorModel);
+				grdScripts[intNewRow, 0].Behaviors.Add(CellEditModel);
 
 				strScript = xndScript.SelectSingleNode("Name").InnerText;
-				grdScripts[intSegmentLength, 1] = new SourceGrid2.Cells.Real.Cell(strScript, typeof(string));
-				grdScripts[intSegmentLength, 1].DataModel = baseData;
-				grdScripts[intSegmentLength, 1].VisualModel = rowAlternate;
-				grdScripts[intSegmentLength, 1].Behaviors.Add(EventBehaviorModel);
-				grdScripts[intSegmentLength, 1].Behaviors.Add(CellEditModel);
+				grdScripts[intNewRow, 1] = new SourceGrid2.Cells.Real.Cell(strScript, typeof(string));
+				grdScripts[intNewRow, 1].DataModel = baseData;
+				grdScripts[intNewRow, 1].VisualModel = rowAlternate;
+				grdScripts[intNewRow, 1].Behaviors.Add(EventBehaviorModel);
+				grdScripts[intNewRow, 1].Behaviors.Add(CellEditModel);
 
 				strDirectory = xndScript.SelectSingleNode("Directory").InnerText;
-				grdScripts[intSegmentLength, 2] = new SourceGrid2.Cells.Real.Cell(strDirectory, typeof(string));
-				grdScripts[intSegmentLength, 2].DataModel = baseData;
-				grdScripts[intSegmentLength, 2].VisualModel = rowAlternate;
-				grdScripts[intSegmentLength, 2].Behaviors.Add(EventBehaviorModel);
-				grdScripts[intSegmentLength, 2].Behaviors.Add(CellEditModel);
+				grdScripts[intNewRow, 2] = new SourceGrid2.Cells.Real.Cell(strDirectory, typeof(string));
+				grdScripts[intNewRow, 2].DataModel = baseData;
+				grdScripts[intNewRow, 2].VisualModel = rowAlternate;
+				grdScripts[intNewRow, 2].Behaviors.Add(EventBehaviorModel);
+				grdScripts[intNewRow, 2].Behaviors.Add(CellEditModel);
 
 				
 				strUser = xndScript.SelectSingleNode("User").InnerText;
-				grdScripts[intSegmentLength, 3] = new SourceGrid2.Cells.Real.Cell(strUser, typeof(string));
-				grdScripts[intSegmentLength, 3].DataModel = baseData;
-				grdScripts[intSegmentLength, 3].VisualModel = rowAltCenter;
-				grdScripts[intSegmentLength, 3].Behaviors.Add(EventBehaviorModel);
-				grdScripts[intSegmentLength, 3].Behaviors.Add(CellEditModel);
+				grdScripts[intNewRow, 3] = new SourceGrid2.Cells.Real.Cell(strUser, typeof(string));
+				grdScripts[intNewRow, 3].DataModel = baseData;
+				grdScripts[intNewRow, 3].VisualModel = rowAltCenter;
+				grdScripts[intNewRow, 3].Behaviors.Add(EventBehaviorModel);
+				grdScripts[intNewRow, 3].Behaviors.Add(CellEditModel);
 				
 				// Passwords are stored encrypted in the plan. This pairs with the Encrypt call in
 				// BuildPlanXML.
 				strPassword = mclsEncrypt.Decrypt(xndScript.SelectSingleNode("Password").InnerText);
-				grdScripts[intSegmentLength, 4] = new SourceGrid2.Cells.Real.PasswordCell(strPassword);
-				grdScripts[intSegmentLength, 4].VisualModel = rowAltCenter;
-				grdScripts[intSegmentLength, 4].Behaviors.Add(EventBehaviorModel);
-				grdScripts[intSegmentLength, 4].Behaviors.Add(CellEditModel);
+				grdScripts[intNewRow, 4] = new SourceGrid2.Cells.Real.PasswordCell(strPassword);
+				grdScripts[intNewRow, 4].VisualModel = rowAltCenter;
+				grdScripts[intNewRow, 4].Behaviors.Add(EventBehaviorModel);
+				grdScripts[intNewRow, 4].Behaviors.Add(CellEditModel);
 				
 				// Checked states are matched by position. The Nth child of Databases goes to the
 				// Nth server.database column, so the plan's column order must match what
@@ -2816,10 +2816,10 @@ namespace MESS
 				for(int intColumn=KEY_INDEX+1, intStep=0; intColumn<grdScripts.ColumnsCount; intColumn++, intStep++)
 				{
 					blnChecked = Convert.ToBoolean(xndScript.SelectSingleNode("Databases").ChildNodes[intStep].Attributes["checked"].Value);
-					grdScripts[intSegmentLength, intColumn] = new SourceGrid2.Cells.Real.CheckBox("", blnChecked, EventBehaviorModel);
-					grdScripts[intSegmentLength, intColumn].VisualModel = rowAltCheck;
-					grdScripts[intSegmentLength, intColumn].Behaviors.Add(CheckBehaviorModel);
-					grdScripts[intSegmentLength, intColumn].Behaviors.Add(CellEditModel);
+					grdScripts[intNewRow, intColumn] = new SourceGrid2.Cells.Real.CheckBox("", blnChecked, EventBehaviorModel);
+					grdScripts[intNewRow, intColumn].VisualModel = rowAltCheck;
+					grdScripts[intNewRow, intColumn].Behaviors.Add(CheckBehaviorModel);
+					grdScripts[intNewRow, intColumn].Behaviors.Add(CellEditModel);
 				}
 			}
 
@@ -3230,14 +3230,14 @@ namespace MESS
 		/// </summary>
 		private void InsertDatabaseColumn(Object sender, EventArgs e)
 		{
-			int intColSpan;
+			int intHeaderCol;
 
 			int intNewCol = mintColIndex + 1;
 			// Column on a spanned header cell gives the first column of the span, which is where
 			// the server header lives.
-			intColSpan = grdScripts[0, mintColIndex].Column;
+			intHeaderCol = grdScripts[0, mintColIndex].Column;
 			grdScripts.Columns.Insert(intNewCol);
-			grdScripts[0, intColSpan].ColumnSpan += 1;
+			grdScripts[0, intHeaderCol].ColumnSpan += 1;
 			grdScripts[1, intNewCol] = new SourceGrid2.Cells.Real.Header("NewDatabase");
 			grdScripts[1, intNewCol].VisualModel = DatabaseModel;
 			grdScripts[1, intNewCol].Behaviors.Add(EventBehaviorModel);
@@ -3258,7 +3258,7 @@ namespace MESS
 		/// </summary>
 		private void InsertServerColumn(Object sender, EventArgs e)
 		{
-			int intColSpan;
+			int intHeaderCol;
 			int intNewCol;
 			string strMessage;
 
@@ -3271,10 +3271,10 @@ namespace MESS
 				return;
 			}
 
-			intColSpan = grdScripts[0, mintColIndex].Column;
+			intHeaderCol = grdScripts[0, mintColIndex].Column;
 			// The first column after the span. For example, a server starting at column 5 with
 			// span 2 puts the new server at column 7.
-			intNewCol = grdScripts[0, intColSpan].ColumnSpan + intColSpan;
+			intNewCol = grdScripts[0, intHeaderCol].ColumnSpan + intHeaderCol;
 			grdScripts.Columns.Insert(intNewCol);
 			grdScripts[0, intNewCol] = new SourceGrid2.Cells.Real.Header("NewServer", TitleModel, EventBehaviorModel);
 			grdScripts[0, intNewCol].ServerDB = "NewServer";
@@ -3317,46 +3317,46 @@ namespace MESS
 		
 			try
 			{
-				int intColSpan = grdScripts[0, mintColIndex].Column;
-				int intNewCol = grdScripts[0, intColSpan].ColumnSpan;
+				int intHeaderCol = grdScripts[0, mintColIndex].Column;
+				int intHeaderColSpan = grdScripts[0, intHeaderCol].ColumnSpan;
 				//Check to see if this is the start of the server span
-				if (intColSpan == mintColIndex)
+				if (intHeaderCol == mintColIndex)
 				{
 					//Do not release the last database in the grid
-					if (grdScripts[0, intColSpan].ColumnSpan == 1 && grdScripts.Columns.Count == KEY_INDEX + 2)
+					if (grdScripts[0, intHeaderCol].ColumnSpan == 1 && grdScripts.Columns.Count == KEY_INDEX + 2)
 					{
 						MessageBox.Show("The last database cannot be removed from the grid.", APP_TITLE);
 						return;
 					}
-					string strServer = grdScripts[0, intColSpan].ServerDB;
-					string strDescription = grdScripts[0, intColSpan].Description;
+					string strServer = grdScripts[0, intHeaderCol].ServerDB;
+					string strDescription = grdScripts[0, intHeaderCol].Description;
 					grdScripts.Columns.Remove(mintColIndex);
 					//Make the header the next higher column for the columnspan
-					if (intNewCol > 1)
+					if (intHeaderColSpan > 1)
 					{
-                        grdScripts[0, intColSpan] = new SourceGrid2.Cells.Real.Header(strServer + (strDescription.Length > 0 ? " - " + strDescription : ""), TitleModel, EventBehaviorModel);
-						grdScripts[0, intColSpan].ColumnSpan = intNewCol = intNewCol - 1;
-						grdScripts[0, intColSpan].ServerDB = strServer;
-						grdScripts[0, intColSpan].Description = strDescription;
+                        grdScripts[0, intHeaderCol] = new SourceGrid2.Cells.Real.Header(strServer + (strDescription.Length > 0 ? " - " + strDescription : ""), TitleModel, EventBehaviorModel);
+						grdScripts[0, intHeaderCol].ColumnSpan = intHeaderColSpan = intHeaderColSpan - 1;
+						grdScripts[0, intHeaderCol].ServerDB = strServer;
+						grdScripts[0, intHeaderCol].Description = strDescription;
 					}
 				}
-				else if (mintColIndex > (intColSpan) && mintColIndex < (grdScripts[0, intColSpan].ColumnSpan + intColSpan - 1))
+				else if (mintColIndex > (intHeaderCol) && mintColIndex < (grdScripts[0, intHeaderCol].ColumnSpan + intHeaderCol - 1))
 				{
-					grdScripts[0, intColSpan].ColumnSpan -= 1;
+					grdScripts[0, intHeaderCol].ColumnSpan -= 1;
 					grdScripts.Columns.Remove(mintColIndex);
 				}
-				else if (intColSpan + grdScripts[0, intColSpan].ColumnSpan - 1 == mintColIndex)
+				else if (intHeaderCol + grdScripts[0, intHeaderCol].ColumnSpan - 1 == mintColIndex)
 				{
 					//Do not release the last database in the grid
-					if (grdScripts[0, intColSpan].ColumnSpan == 1 && grdScripts.Columns.Count == KEY_INDEX + 2)
+					if (grdScripts[0, intHeaderCol].ColumnSpan == 1 && grdScripts.Columns.Count == KEY_INDEX + 2)
 					{
 					MessageBox.Show("The last database cannot be removed from the grid.", APP_TITLE);
 						return;
 					}
 
-					if (grdScripts[0, intColSpan].ColumnSpan > 1)
+					if (grdScripts[0, intHeaderCol].ColumnSpan > 1)
 					{
-						grdScripts[0, intColSpan].ColumnSpan -= 1;
+						grdScripts[0, intHeaderCol].ColumnSpan -= 1;
 					}
 					grdScripts.Columns.Remove(mintColIndex);
 				}
