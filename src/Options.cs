@@ -324,9 +324,7 @@ namespace MESS
 
 			System.Windows.Forms.TextBox passwordBox = (System.Windows.Forms.TextBox)
 				base.EditValue(context, provider, value);
-			char passwordChar;
-			int intChar = 42;
-			passwordChar = (char)intChar;
+			char passwordChar = '*';
 			passwordBox.PasswordChar = passwordChar;
 			return passwordChar;
 		}
